@@ -90,6 +90,16 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
         DontDestroyOnLoad(this.gameObject);
     }
 
+    private void Start()
+    {
+        InitZaprSDK();
+        initZaprInterstitialAds();
+        initZaprRewardedAds();
+        RequestBanner();
+        RequestInterstitial();
+        RequestGoogleRewardedAds();
+    }
+
     #region Interstitial & Banner Ads
     public void RequestBanner()
     {
@@ -328,7 +338,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
 
     public void PurchasedNoAds()
     {
-        
+        HideAds();
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class MiscManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Only checks the type in debug builds; nothing is written in any case.
+    /// Writes obj as a log, warning or error by type, in debug builds only.
     /// </summary>
     public static void DebugLog(object obj, eLogType type = eLogType.TYPE_DEFAULT)
     {
@@ -41,10 +41,13 @@ public class MiscManager : MonoBehaviour
             switch (type)
             {
                 case eLogType.TYPE_WARNING:
+                    Debug.LogWarning(obj);
                     break;
                 case eLogType.TYPE_ERROR:
+                    Debug.LogError(obj);
                     break;
                 default:
+                    Debug.Log(obj);
                     break;
             }
         }
