@@ -22,7 +22,7 @@ public class Scene
     public Scene()
     {
         Debug.isDebugBuild = true;
-        GameObject adsObject = Object("Ads");
+        GameObject adsObject = NewObject("Ads");
         ads = adsObject.AddComponent<FenvitixAdsManagers>();
         ads.bannerAdUnitID = "google-banner";
         ads.interstitialAdUnitId = "google-interstitial";
@@ -35,33 +35,33 @@ public class Scene
         adManager.maxRewardedCoins = 50;
         adManager.rewardDelay = 1f;
 
-        inMobi = Object("InMobi").AddComponent<FenvitixInMobiWrapper>();
-        inMobi._debugText = Object("DebugText").AddComponent<Text>();
-        inMobi._tInmobiDebug = Object("InmobiDebugText").AddComponent<Text>();
-        inMobi._interstitialReadyImage = Object("InterstitialReady").AddComponent<Image>();
-        inMobi._videoAdsReadyImage = Object("VideoAdsReady").AddComponent<Image>();
+        inMobi = NewObject("InMobi").AddComponent<FenvitixInMobiWrapper>();
+        inMobi._debugText = NewObject("DebugText").AddComponent<Text>();
+        inMobi._tInmobiDebug = NewObject("InmobiDebugText").AddComponent<Text>();
+        inMobi._interstitialReadyImage = NewObject("InterstitialReady").AddComponent<Image>();
+        inMobi._videoAdsReadyImage = NewObject("VideoAdsReady").AddComponent<Image>();
 
-        youappi = Object("YouAppi").AddComponent<YouappiWrapper>();
+        youappi = NewObject("YouAppi").AddComponent<YouappiWrapper>();
         youappi.youappiInterstitialId = "youappi-interstitial";
         youappi.youappiInterstitialVideoId = "youappi-interstitial-video";
         youappi.youappiRewardedVideoId = "youappi-rewarded";
 
-        greedy = Object("Greedy").AddComponent<FenvitixGreedyWrapper>();
-        greedy.ClickAbleAds = Object("ClickAbleAds").AddComponent<Image>();
-        greedy.NonClickAbleAds = Object("NonClickAbleAds").AddComponent<Image>();
+        greedy = NewObject("Greedy").AddComponent<FenvitixGreedyWrapper>();
+        greedy.ClickAbleAds = NewObject("ClickAbleAds").AddComponent<Image>();
+        greedy.NonClickAbleAds = NewObject("NonClickAbleAds").AddComponent<Image>();
         greedy.txCA = new Texture2D(64, 64) { name = "txCA" };
         greedy.txNCA = new Texture2D(64, 64) { name = "txNCA" };
         greedy.txNCAb = new Texture2D(64, 64) { name = "txNCAb" };
 
-        misc = Object("Misc").AddComponent<MiscManager>();
-        misc.fpsLabel = Object("FpsLabel").AddComponent<Text>();
+        misc = NewObject("Misc").AddComponent<MiscManager>();
+        misc.fpsLabel = NewObject("FpsLabel").AddComponent<Text>();
         misc.isFPS = true;
 
-        game = Object("Game").AddComponent<GameManager>();
-        ui = Object("UI").AddComponent<UIManager>();
+        game = NewObject("Game").AddComponent<GameManager>();
+        ui = NewObject("UI").AddComponent<UIManager>();
     }
 
-    GameObject Object(string name)
+    GameObject NewObject(string name)
     {
         GameObject go = new GameObject(name);
         go.SetActive(false);
