@@ -157,20 +157,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            List<MonoBehaviour> live = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-            {
-                if (go.activeSelf)
-                {
-                    foreach (Component c in go.components.ToArray())
-                    {
-                        if (c is MonoBehaviour b)
-                        {
-                            live.Add(b);
-                        }
-                    }
-                }
-            }
+            List<MonoBehaviour> live = Behaviours();
             foreach (MonoBehaviour b in live)
             {
                 if (!b.started && !b.destroyed)
@@ -213,16 +200,26 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            Behaviours().ForEach(b => b.Send("OnApplicationQuit"));
+        }
+
+        /// <summary>
+        /// The awoken behaviours of the active objects.
+        /// </summary>
+        static List<MonoBehaviour> Behaviours()
+        {
+            List<MonoBehaviour> found = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
             {
-                foreach (Component c in go.components.ToArray())
+                foreach (Component c in go.components)
                 {
-                    if (c is MonoBehaviour b && b.awoken)
+                    if (go.activeSelf && c is MonoBehaviour b && b.awoken)
                     {
-                        b.Send("OnApplicationQuit");
+                        found.Add(b);
                     }
                 }
             }
+            return found;
         }
 
         /// <summary>
