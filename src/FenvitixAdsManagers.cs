@@ -116,8 +116,8 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
     public void RequestInterstitial()
     {
         this.interstitial = new InterstitialAd(interstitialAdUnitId);
-        // Each call builds a new InterstitialAd, so the handler is attached to the new object only
-        // and the previous one is not destroyed here.
+        // Each call builds a new InterstitialAd, so the handler is attached to the new object only;
+        // the previous one is destroyed when it closes.
         this.interstitial.OnAdClosed += this.HandleOnAdClosed;
 
         AdRequest request = new AdRequest.Builder().AddTestDevice(testDeviceID).Build();
@@ -282,9 +282,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
 
         if (YouappiWrapper._youappiRewardedAdsReady)
         {
-            // Plays YouAppi's interstitial video, although the check above uses the rewarded
-            // readiness flag.
-            YouappiWrapper.Instance.showYouAppiInterstitialVideoAd();
+            YouappiWrapper.Instance.showYouAppiRewardedVideoAd();
         }
         else if (FenvitixInMobiWrapper._inMobi_RewardedAdsReady)
         {
@@ -332,6 +330,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
 
     void HandleOnAdClosed(object sender, System.EventArgs args)
     {
+        ((InterstitialAd)sender).Destroy();
         if (interClosed != null)
             interClosed();
     }

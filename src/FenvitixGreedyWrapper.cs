@@ -25,13 +25,12 @@ public class FenvitixGreedyWrapper : MonoBehaviour
         mySpriteNCAb = Sprite.Create(txNCAb, new Rect(0, 0, txNCAb.width, txNCAb.height), new Vector2(0.5f, 0.5f), 100.0f);
 
 
-        // Both branches set the same sprite, so the clickable image never shows the delivered
-        // texture.
+        // The clickable image shows the delivered texture, or its default sprite when none arrives.
         GreedyGameAgent.Instance.registerGameObject(gameObject, txCA, "float-3509", delegate (string unitId, Texture2D texture, bool isBrandedTexture)
         {
             if (texture)
             {
-                ClickAbleAds.sprite = mySpriteCA;
+                ClickAbleAds.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100.0f);
 
             }
             else

@@ -220,13 +220,20 @@ public class FenvitixInMobiWrapper : MonoBehaviour
     }
 
     /// <summary>
-    /// Shared by all three ad types, so a rewarded or banner display also clears the interstitial
-    /// flag and reloads the interstitial.
+    /// Shared by all three ad types: a shown interstitial clears its flag and is reloaded, a shown
+    /// rewarded ad clears its flag.
     /// </summary>
     public void HandleAdDisplayed(object sender, System.EventArgs args)
     {
-        _inMobi_InterstitialAdsReady = false;
-        _InMobi_interstitialAd.LoadAd();
+        if (sender == _InMobi_interstitialAd)
+        {
+            _inMobi_InterstitialAdsReady = false;
+            _InMobi_interstitialAd.LoadAd();
+        }
+        else if (sender == _InMobi_rewardedVideoAd)
+        {
+            _inMobi_RewardedAdsReady = false;
+        }
     }
 
     public void HandleAdDismissed(object sender, System.EventArgs args)

@@ -40,7 +40,7 @@ public class JobTests : SceneTest
         Assert.Equal("txCA", scene.greedy.ClickAbleAds.sprite.name);
         Assert.Equal("txNCA", scene.greedy.NonClickAbleAds.sprite.name);
         scene.greedy.RefreshGreedyAds();
-        Assert.Equal("txCA", scene.greedy.ClickAbleAds.sprite.name);
+        Assert.Equal("campaign float-3509", scene.greedy.ClickAbleAds.sprite.name);
         Assert.Equal("txNCAb", scene.greedy.NonClickAbleAds.sprite.name);
         Said();
         scene.greedy.AdsClick();
@@ -62,6 +62,8 @@ public class JobTests : SceneTest
         Assert.Contains("Google banner google-banner hidden\nGoogle banner google-banner destroyed\n", Said());
         scene.inMobi.DestroyBanner();
         Assert.Equal("InMobi banner YOUR_INMOBI_BANNER_PLACEMENT_ID destroyed\n", Said());
+        scene.inMobi.ShowRewardedAds();
+        Assert.True(FenvitixInMobiWrapper._inMobi_InterstitialAdsReady);
     }
 
     [Fact]
@@ -89,7 +91,7 @@ public class JobTests : SceneTest
         Assert.False(FenvitixInMobiWrapper._inMobi_InterstitialAdsReady);
         scene.ads.ShowInterstitial();
         Engine.Step(1f / 60);
-        Assert.StartsWith("Google interstitial google-interstitial on screen\nGoogle interstitial google-interstitial closed\nRequest Interstitial Ads Zapr", Said());
+        Assert.StartsWith("Google interstitial google-interstitial on screen\nGoogle interstitial google-interstitial closed\nGoogle interstitial google-interstitial destroyed\nRequest Interstitial Ads Zapr", Said());
         Assert.Equal(1, closed);
         scene.ads.ShowInterstitial();
         Assert.Equal("YouAppi interstitial youappi-interstitial on screen\n", Said());
@@ -129,8 +131,7 @@ public class JobTests : SceneTest
         PlayAndLoad();
         Said();
         scene.ads.ShowVideoAds(r => result = r);
-        Assert.Equal("YouAppi interstitial video youappi-interstitial-video on screen\n", Said());
-        YouappiWrapper._youappiRewardedAdsReady = false;
+        Assert.Equal("YouAppi rewarded video youappi-rewarded on screen\n", Said());
         scene.ads.ShowVideoAds(r => result = r);
         Assert.StartsWith("InMobi rewarded video", Said());
         FenvitixAdsManagers.currentActiveProvider = AdsProvider.Unity;
