@@ -28,7 +28,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
     /// Static, so the Google rewarded ad survives scene loads and is shared by every instance; it
     /// stays null until RequestGoogleRewardedAds runs.
     /// </summary>
-    private static RewardBasedVideoAd googleRewaredVideoAds;
+    private static RewardBasedVideoAd googleRewardedVideoAds;
 
     public string bannerAdUnitID;
     public string interstitialAdUnitId;
@@ -105,7 +105,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
     {
         this.bannerView = new BannerView(bannerAdUnitID, AdSize.Banner, this.adPosition);
         this.bannerView.OnAdLoaded += this.HandleOnAdLoaded;
-        this.bannerView.OnAdFailedToLoad += this.HandleOnAdFailedToLoaded;
+        this.bannerView.OnAdFailedToLoad += this.HandleOnAdFailedToLoad;
 
         // Every banner request is tagged with testDeviceID.
         AdRequest request = new AdRequest.Builder().AddTestDevice(testDeviceID).Build();
@@ -203,8 +203,8 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
         }
         else if (currentActiveProvider == AdsProvider.GoogleMobileAds)
         {
-            // googleRewaredVideoAds is null unless RequestGoogleRewardedAds has run.
-            googleRewaredVideoAds.Show();
+            // googleRewardedVideoAds is null unless RequestGoogleRewardedAds has run.
+            googleRewardedVideoAds.Show();
         }
 
 
@@ -269,7 +269,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
         }
         else if (currentActiveProvider == AdsProvider.GoogleMobileAds)
         {
-            googleRewaredVideoAds.Show();
+            googleRewardedVideoAds.Show();
         }
     }
 
@@ -307,11 +307,11 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
     public void RequestGoogleRewardedAds()
     {
         // Takes the SDK's single shared RewardBasedVideoAd; this request adds no test device.
-        googleRewaredVideoAds = RewardBasedVideoAd.Instance;
+        googleRewardedVideoAds = RewardBasedVideoAd.Instance;
 
         AdRequest request = new AdRequest.Builder().Build();
 
-        googleRewaredVideoAds.LoadAd(request, rewardedVideoAdUnitID);
+        googleRewardedVideoAds.LoadAd(request, rewardedVideoAdUnitID);
     }
 
     void HandleOnAdLoaded(object sender, System.EventArgs args)
@@ -322,7 +322,7 @@ public class FenvitixAdsManagers : MonoBehaviour, IZaprInterstitialAdListener, I
         }
     }
 
-    void HandleOnAdFailedToLoaded(object sender, AdFailedToLoadEventArgs args)
+    void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         if (adFailed != null)
             adFailed();
