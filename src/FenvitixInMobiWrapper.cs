@@ -117,7 +117,7 @@ public class FenvitixInMobiWrapper : MonoBehaviour
 
     public void Init()
     {
-        InMobiPlugin _imp = new InMobiPlugin("YOUR_INMOBI_ACCOUNT_ID");
+        new InMobiPlugin("YOUR_INMOBI_ACCOUNT_ID");
         RequestBanner();
 
         _debugText.text = "Inmobi Init";
